@@ -1,0 +1,7 @@
+using UnityEngine;
+using ExtensionMethods;
+/// <summary>
+/// Empty marker component; its only role is to tag a waypoint object.
+/// </summary>
+public class Waypoint : MonoBehaviour  {
+}
