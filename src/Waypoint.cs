@@ -1,5 +1,4 @@
 using UnityEngine;
-using ExtensionMethods;
 /// <summary>
 /// Empty marker component; its only role is to tag a waypoint object.
 /// </summary>

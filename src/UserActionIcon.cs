@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Icon of a user action.
+/// </summary>
+public class UserActionIcon : MonoBehaviour {
+}
