@@ -28,14 +28,12 @@ public class GameProgress {
 	// Stars won in each opened level, in the order of openedLevels.
 	public List<int> openedLevelsStar = new List<int> ();
 
-	[Space]
 	public int itemAddGold;
 	public int itemAddDefeatAttemp;
 	public int itemAddDamageMage;
 	public int itemAddDamageArcher;
 	public int itemAddDamageCannon;
 
-	[Space]
 	public int levelBarrack;
 	public int levelArcher;
 	public int levelCannon;

@@ -42,11 +42,10 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in Behaviours ()) {
 				if (b.started && b.onEnabled) b.Send ("Update");
 			}
-			foreach (var r in routines.ToList ()) {
-				if (!r.owner.gameObject.activeInHierarchy || time >= r.resumeAt) {
-					routines.Remove (r);
-					if (r.owner.gameObject.activeInHierarchy) Step (r.owner, r.body);
-				}
+			// A coroutine resumes once its wait is over, and ends with its object's deactivation.
+			foreach (var r in routines.Where (r => time >= r.resumeAt || !r.owner.gameObject.activeInHierarchy).ToList ()) {
+				routines.Remove (r);
+				if (r.owner.gameObject.activeInHierarchy) Resume (r.owner, r.body);
 			}
 			foreach (var d in doomed.Where (d => d.at <= time).ToList ()) {
 				doomed.Remove (d);
@@ -59,11 +58,8 @@ namespace UnityEngine {
 			nextScene = sceneName;
 		}
 
-		internal static void StartCoroutine (MonoBehaviour owner, IEnumerator body) {
-			Step (owner, body);
-		}
-
-		static void Step (MonoBehaviour owner, IEnumerator body) {
+		/// <summary>Runs the coroutine to its next yield; a WaitForSeconds sets when it resumes.</summary>
+		internal static void Resume (MonoBehaviour owner, IEnumerator body) {
 			if (body.MoveNext ()) routines.Add ((owner, body, time + ((body.Current as WaitForSeconds)?.seconds ?? 0f)));
 		}
 

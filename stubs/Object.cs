@@ -156,7 +156,7 @@ namespace UnityEngine {
 		internal bool awoken, onEnabled, started;
 
 		public void StartCoroutine (IEnumerator routine) {
-			Engine.StartCoroutine (this, routine);
+			Engine.Resume (this, routine);
 		}
 
 		internal void Send (string message) {
