@@ -39,7 +39,7 @@ namespace UnityEngine {
 			time += deltaTime;
 			Refresh ();
 			StartPending ();
-			foreach (MonoBehaviour b in Behaviours ()) {
+			foreach (MonoBehaviour b in Behaviours (All ())) {
 				if (b.started && b.onEnabled) b.Send ("Update");
 			}
 			// A coroutine resumes once its wait is over, and ends with its object's deactivation.
@@ -68,16 +68,18 @@ namespace UnityEngine {
 		}
 
 		static void DestroyNow (GameObject obj) {
-			List<MonoBehaviour> gone = Tree (obj).SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
 			obj.destroyed = true;
 			obj.transform.Detach ();
-			Refresh (gone);
+			Refresh (obj);
 		}
 
-		/// <summary>Awake and OnEnable for what has become active, OnDisable for what no longer is.</summary>
-		internal static void Refresh (List<MonoBehaviour> behaviours = null) {
+		/// <summary>
+		/// Awake and OnEnable for what has become active, OnDisable for what no longer is: in the tree of
+		/// the object that changed, else in the whole scene.
+		/// </summary>
+		internal static void Refresh (GameObject changed = null) {
 			if (building) return;
-			foreach (MonoBehaviour b in behaviours ?? Behaviours ()) {
+			foreach (MonoBehaviour b in Behaviours (changed == null ? All () : Tree (changed))) {
 				if (!b.awoken && b.gameObject.activeInHierarchy) {
 					b.awoken = true;
 					b.Send ("Awake");
@@ -93,7 +95,7 @@ namespace UnityEngine {
 		static void StartPending () {
 			for (bool again = true; again;) {
 				again = false;
-				foreach (MonoBehaviour b in Behaviours ().Where (b => b.onEnabled && !b.started)) {
+				foreach (MonoBehaviour b in Behaviours (All ()).Where (b => b.onEnabled && !b.started)) {
 					b.started = again = true;
 					b.Send ("Start");
 				}
@@ -115,7 +117,7 @@ namespace UnityEngine {
 			}
 			copy.transform.Attach (parent);
 			building = wasBuilding;
-			Refresh ();
+			Refresh (copy);
 			return (T) map[original];
 		}
 
@@ -139,8 +141,8 @@ namespace UnityEngine {
 			return roots.ToList ().SelectMany (r => Tree (r.gameObject));
 		}
 
-		static List<MonoBehaviour> Behaviours () {
-			return All ().SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
+		static List<MonoBehaviour> Behaviours (IEnumerable<GameObject> objects) {
+			return objects.SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
 		}
 	}
 

@@ -54,7 +54,7 @@ namespace UnityEngine {
 
 		public void SetActive (bool value) {
 			activeSelf = value;
-			Engine.Refresh ();
+			Engine.Refresh (this);
 		}
 
 		public T AddComponent<T> () where T : Component {
@@ -65,7 +65,7 @@ namespace UnityEngine {
 			Component component = (Component) Activator.CreateInstance (type);
 			component.gameObject = this;
 			components.Add (component);
-			Engine.Refresh ();
+			Engine.Refresh (this);
 			return component;
 		}
 
