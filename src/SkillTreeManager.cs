@@ -56,6 +56,10 @@ public class SkillTreeManager : TimeMaster {
     }
 
     public void AutoShowinfo () {
+        AddListenerBtnInfo ();
+        // RefreshInventory also sums stars into jmlStar, which ShowInfo checks, so it runs first.
+        RefreshInventory ();
+
         // 100 is the "no active upgrade" marker, so the first item is shown; otherwise the running
         // upgrade is selected.
         if (PlayerPrefs.GetInt ("ActiveUpgrade", 100) == 100) {
@@ -63,11 +67,6 @@ public class SkillTreeManager : TimeMaster {
         } else {
             ShowInfo (PlayerPrefs.GetInt ("ActiveUpgrade", 100));
         }
-
-        AddListenerBtnInfo ();
-        // RefreshInventory also sums stars into jmlStar, which ShowInfo checks. ShowInfo runs
-        // first here, so on the first call its star check still sees 0.
-        RefreshInventory ();
 
         // Loaded after ShowInfo, so Update's FinishUpgrade uses the saved type and level of the
         // running upgrade.
@@ -279,11 +278,11 @@ public class SkillTreeManager : TimeMaster {
     }
 
     void SkipFinishUpgrade (int value) {
-        buttonComplete.gameObject.SetActive (false);
         int gems = DataManager.instance.progress.Gems;
         Debug.Log ("Jumlah gems = " + gems);
         Debug.Log ("Price skip time = " + lstUpgradeItem[value].priceSkipTime);
         if (gems >= lstUpgradeItem[value].priceSkipTime) {
+            buttonComplete.gameObject.SetActive (false);
             DataManager.instance.progress.Gems -= lstUpgradeItem[value].priceSkipTime;
             DataManager.instance.SaveGameProgress ();
 
