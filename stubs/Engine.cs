@@ -37,7 +37,6 @@ namespace UnityEngine {
 		public static void Frame (float deltaTime) {
 			Time.deltaTime = deltaTime;
 			time += deltaTime;
-			Refresh ();
 			StartPending ();
 			foreach (MonoBehaviour b in Behaviours (All ())) {
 				if (b.started && b.onEnabled) b.Send ("Update");
