@@ -321,10 +321,10 @@ public class SkillTreeManager : TimeMaster {
     }
 
     void RefreshInventory () {
-        int laksamanaLevel = DataManager.instance.progress.levelBarrack;
-        int rangerLevel = DataManager.instance.progress.levelArcher;
-        int barbarianLevel = DataManager.instance.progress.levelCannon;
-        int wizardLevel = DataManager.instance.progress.levelMage;
+        int barrackLevel = DataManager.instance.progress.levelBarrack;
+        int archerLevel = DataManager.instance.progress.levelArcher;
+        int cannonLevel = DataManager.instance.progress.levelCannon;
+        int mageLevel = DataManager.instance.progress.levelMage;
         int fireStormLevel = DataManager.instance.progress.levelSpellFireStorm;
         int darkSwordLevel = DataManager.instance.progress.levelSpellDarkSword;
         jmlGems = DataManager.instance.progress.Gems;
@@ -346,33 +346,33 @@ public class SkillTreeManager : TimeMaster {
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.One) {
                         // Level One is always reachable since levels start at 0 or more; owning
                         // level n marks items up to n as purchased.
-                        if (laksamanaLevel >= 0) {
+                        if (barrackLevel >= 0) {
                             ItemSkillTreeCanPurchase (a);
-                            if (laksamanaLevel >= 1) {
+                            if (barrackLevel >= 1) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
                     }
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.Two) {
-                        if (laksamanaLevel >= 1) {
+                        if (barrackLevel >= 1) {
                             ItemSkillTreeCanPurchase (a);
-                            if (laksamanaLevel >= 2) {
+                            if (barrackLevel >= 2) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
                     }
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.Three) {
-                        if (laksamanaLevel >= 2) {
+                        if (barrackLevel >= 2) {
                             ItemSkillTreeCanPurchase (a);
-                            if (laksamanaLevel >= 3) {
+                            if (barrackLevel >= 3) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
                     }
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.Four) {
-                        if (laksamanaLevel >= 3) {
+                        if (barrackLevel >= 3) {
                             ItemSkillTreeCanPurchase (a);
-                            if (laksamanaLevel >= 4) {
+                            if (barrackLevel >= 4) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
@@ -381,33 +381,33 @@ public class SkillTreeManager : TimeMaster {
 
                 if (lstUpgradeItem[a].skillType == UpgradeItem.SkillType.Archer) {
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.One) {
-                        if (rangerLevel >= 0) {
+                        if (archerLevel >= 0) {
                             ItemSkillTreeCanPurchase (a);
-                            if (rangerLevel >= 1) {
+                            if (archerLevel >= 1) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
                     }
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.Two) {
-                        if (rangerLevel >= 1) {
+                        if (archerLevel >= 1) {
                             ItemSkillTreeCanPurchase (a);
-                            if (rangerLevel >= 2) {
+                            if (archerLevel >= 2) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
                     }
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.Three) {
-                        if (rangerLevel >= 2) {
+                        if (archerLevel >= 2) {
                             ItemSkillTreeCanPurchase (a);
-                            if (rangerLevel >= 3) {
+                            if (archerLevel >= 3) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
                     }
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.Four) {
-                        if (rangerLevel >= 3) {
+                        if (archerLevel >= 3) {
                             ItemSkillTreeCanPurchase (a);
-                            if (rangerLevel >= 4) {
+                            if (archerLevel >= 4) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
@@ -416,33 +416,33 @@ public class SkillTreeManager : TimeMaster {
 
                 if (lstUpgradeItem[a].skillType == UpgradeItem.SkillType.Cannon) {
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.One) {
-                        if (barbarianLevel >= 0) {
+                        if (cannonLevel >= 0) {
                             ItemSkillTreeCanPurchase (a);
-                            if (barbarianLevel >= 1) {
+                            if (cannonLevel >= 1) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
                     }
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.Two) {
-                        if (barbarianLevel >= 1) {
+                        if (cannonLevel >= 1) {
                             ItemSkillTreeCanPurchase (a);
-                            if (barbarianLevel >= 2) {
+                            if (cannonLevel >= 2) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
                     }
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.Three) {
-                        if (barbarianLevel >= 2) {
+                        if (cannonLevel >= 2) {
                             ItemSkillTreeCanPurchase (a);
-                            if (barbarianLevel >= 3) {
+                            if (cannonLevel >= 3) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
                     }
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.Four) {
-                        if (barbarianLevel >= 3) {
+                        if (cannonLevel >= 3) {
                             ItemSkillTreeCanPurchase (a);
-                            if (barbarianLevel >= 4) {
+                            if (cannonLevel >= 4) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
@@ -451,33 +451,33 @@ public class SkillTreeManager : TimeMaster {
 
                 if (lstUpgradeItem[a].skillType == UpgradeItem.SkillType.Mage) {
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.One) {
-                        if (wizardLevel >= 0) {
+                        if (mageLevel >= 0) {
                             ItemSkillTreeCanPurchase (a);
-                            if (wizardLevel >= 1) {
+                            if (mageLevel >= 1) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
                     }
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.Two) {
-                        if (wizardLevel >= 1) {
+                        if (mageLevel >= 1) {
                             ItemSkillTreeCanPurchase (a);
-                            if (wizardLevel >= 2) {
+                            if (mageLevel >= 2) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
                     }
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.Three) {
-                        if (wizardLevel >= 2) {
+                        if (mageLevel >= 2) {
                             ItemSkillTreeCanPurchase (a);
-                            if (wizardLevel >= 3) {
+                            if (mageLevel >= 3) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
                     }
                     if (lstUpgradeItem[a].levelSkill == UpgradeItem.LevelSkill.Four) {
-                        if (wizardLevel >= 3) {
+                        if (mageLevel >= 3) {
                             ItemSkillTreeCanPurchase (a);
-                            if (wizardLevel >= 4) {
+                            if (mageLevel >= 4) {
                                 ItemSkillTreePurchased (a);
                             }
                         }
