@@ -42,11 +42,11 @@ public class ShopManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The argument is a gem amount added straight to the balance, not an index into the item list.
+	/// The argument is a gem amount added straight to the balance.
 	/// </summary>
-	public void BuyGems(int itemNumber)
+	public void BuyGems(int amount)
 	{
-		DataManager.instance.progress.Gems += itemNumber;
+		DataManager.instance.progress.Gems += amount;
 		EventManager.TriggerEvent("LevelButtonRefresh", null, null);
 		DataManager.instance.SaveGameProgress ();
 	}

@@ -192,22 +192,22 @@ public class SkillTreeManager : TimeMaster {
     /// Gems are checked before the single active-upgrade rule; nothing is spent if either check
     /// fails.
     /// </summary>
-    void BuyItem (int value) {
+    void BuyItem (int itemNumber) {
         Debug.Log ("Delete Buy Item");
 
         int gems = DataManager.instance.progress.Gems;
-        if (gems >= lstUpgradeItem[value].priceGems) {
+        if (gems >= lstUpgradeItem[itemNumber].priceGems) {
             if (PlayerPrefs.GetInt ("ActiveUpgrade", 100) == 100) {
                 buttonComplete.gameObject.SetActive (true);
 
                 buttonComplete.onClick.RemoveAllListeners ();
-                buttonComplete.onClick.AddListener (() => SkipFinishUpgrade (value));
+                buttonComplete.onClick.AddListener (() => SkipFinishUpgrade (itemNumber));
 
                 buttonBuy.gameObject.SetActive (false);
                 requiredToUnlock.gameObject.SetActive (false);
-                labelPrice.text = lstUpgradeItem[value].priceSkipTime.ToString ();
+                labelPrice.text = lstUpgradeItem[itemNumber].priceSkipTime.ToString ();
 
-                DataManager.instance.progress.Gems -= lstUpgradeItem[value].priceGems;
+                DataManager.instance.progress.Gems -= lstUpgradeItem[itemNumber].priceGems;
                 DataManager.instance.SaveGameProgress ();
 
                 EventManager.TriggerEvent ("LevelButtonRefresh", null, null);
@@ -215,20 +215,20 @@ public class SkillTreeManager : TimeMaster {
                 // The start time is saved before timerStart, so CheckDate returns about 0 and
                 // timer starts near the full upgradeTime.
                 SaveDate ();
-                PlayerPrefs.SetInt ("timerStart", lstUpgradeItem[value].upgradeTime);
+                PlayerPrefs.SetInt ("timerStart", lstUpgradeItem[itemNumber].upgradeTime);
                 timer = PlayerPrefs.GetInt ("timerStart");
                 timer -= CheckDate ();
                 // Clearing timeOver lets Update count down again.
                 PlayerPrefs.SetInt ("timeOver", 0);
 
-                PlayerPrefs.SetInt ("ActiveUpgrade", value);
+                PlayerPrefs.SetInt ("ActiveUpgrade", itemNumber);
 
                 // The skill type's enum value is stored; FinishUpgrade maps 1 to 6 onto the six
                 // progress level fields.
-                itemTypeID = (int) lstUpgradeItem[value].skillType;
+                itemTypeID = (int) lstUpgradeItem[itemNumber].skillType;
                 PlayerPrefs.SetInt ("itemTypeID", itemTypeID);
 
-                itemLevelID = (int) lstUpgradeItem[value].levelSkill;
+                itemLevelID = (int) lstUpgradeItem[itemNumber].levelSkill;
                 PlayerPrefs.SetInt ("itemLevelID", itemLevelID);
 
             } else {
@@ -277,13 +277,13 @@ public class SkillTreeManager : TimeMaster {
         }
     }
 
-    void SkipFinishUpgrade (int value) {
+    void SkipFinishUpgrade (int itemNumber) {
         int gems = DataManager.instance.progress.Gems;
         Debug.Log ("Jumlah gems = " + gems);
-        Debug.Log ("Price skip time = " + lstUpgradeItem[value].priceSkipTime);
-        if (gems >= lstUpgradeItem[value].priceSkipTime) {
+        Debug.Log ("Price skip time = " + lstUpgradeItem[itemNumber].priceSkipTime);
+        if (gems >= lstUpgradeItem[itemNumber].priceSkipTime) {
             buttonComplete.gameObject.SetActive (false);
-            DataManager.instance.progress.Gems -= lstUpgradeItem[value].priceSkipTime;
+            DataManager.instance.progress.Gems -= lstUpgradeItem[itemNumber].priceSkipTime;
             DataManager.instance.SaveGameProgress ();
 
             // Setting timer to 1 lets the next Update frames count it to 0 and run FinishUpgrade;
