@@ -244,17 +244,17 @@ public class SkillTreeManager : TimeMaster {
     /// keys.
     /// </summary>
     void FinishUpgrade () {
-        if (itemTypeID == 1) {
+        if (itemTypeID == (int) UpgradeItem.SkillType.Barrack) {
             DataManager.instance.progress.levelBarrack = itemLevelID;
-        } else if (itemTypeID == 2) {
+        } else if (itemTypeID == (int) UpgradeItem.SkillType.Archer) {
             DataManager.instance.progress.levelArcher = itemLevelID;
-        } else if (itemTypeID == 3) {
+        } else if (itemTypeID == (int) UpgradeItem.SkillType.Cannon) {
             DataManager.instance.progress.levelCannon = itemLevelID;
-        } else if (itemTypeID == 4) {
+        } else if (itemTypeID == (int) UpgradeItem.SkillType.Mage) {
             DataManager.instance.progress.levelMage = itemLevelID;
-        } else if (itemTypeID == 5) {
+        } else if (itemTypeID == (int) UpgradeItem.SkillType.FireStorm) {
             DataManager.instance.progress.levelSpellFireStorm = itemLevelID;
-        } else if (itemTypeID == 6) {
+        } else if (itemTypeID == (int) UpgradeItem.SkillType.DarkSword) {
             DataManager.instance.progress.levelSpellDarkSword = itemLevelID;
         } else {
             Debug.LogWarning (" Error Upgrade ID type ");
@@ -264,7 +264,7 @@ public class SkillTreeManager : TimeMaster {
         RefreshInventory ();
         DataManager.instance.SaveGameProgress ();
 
-        if (PlayerPrefs.GetInt ("ActiveUpgrade", 100) == 100) {} else {
+        if (PlayerPrefs.GetInt ("ActiveUpgrade", 100) != 100) {
             Debug.Log ("Activeupgrade Finish upgrade 111 : " + PlayerPrefs.GetInt ("ActiveUpgrade", 100));
 
             NotificationManager.Instance.ShowNotification ("Upgrade Skill Finished");
