@@ -14,12 +14,9 @@ public class TimeMaster : MonoBehaviour {
     /// </summary>
     public float CheckDate () {
         currentDate = System.DateTime.Now;
-        string tempString = PlayerPrefs.GetString (saveLocation, "1");
+        oldDate = System.DateTime.FromBinary (System.Convert.ToInt64 (PlayerPrefs.GetString (saveLocation, "1")));
 
-        long tempLong = System.Convert.ToInt64 (tempString);
-        System.DateTime oldDate = System.DateTime.FromBinary (tempLong);
-
-        return ((float) currentDate.Subtract (oldDate).TotalSeconds);
+        return (float) currentDate.Subtract (oldDate).TotalSeconds;
     }
 
     public void SaveDate () {
