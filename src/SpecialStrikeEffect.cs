@@ -6,8 +6,8 @@ public class SpecialStrikeEffect : TowerSkillEffect
 
 	void Start ()
     {
-		AttackRanged attackRange = tower.GetComponentInChildren<AttackRanged>();
-		if (attackRange != null)
+		AttackRanged attackRanged = tower.GetComponentInChildren<AttackRanged>();
+		if (attackRanged != null)
 		{
 			// Scales the radius by the larger axis, so a collider scaled 2 by 3 with radius 1
 			// searches radius 3.
@@ -16,12 +16,12 @@ public class SpecialStrikeEffect : TowerSkillEffect
 			Collider2D c = Physics2D.OverlapCircle(radiusCollider.transform.position, radius, 1 << LayerMask.NameToLayer("Enemy"));
 			if (c != null)
 			{
-				GameObject tmp = attackRange.arrowPrefab;
+				GameObject tmp = attackRanged.arrowPrefab;
 				// Swaps in the special bullet for one shot and restores the arrow right after, so
 				// later attacks are unaffected.
-				attackRange.arrowPrefab = bulletPrefab;
-				attackRange.Fire(c.gameObject.transform);
-				attackRange.arrowPrefab = tmp;
+				attackRanged.arrowPrefab = bulletPrefab;
+				attackRanged.Fire(c.gameObject.transform);
+				attackRanged.arrowPrefab = tmp;
 			}
 		}
 		else
